@@ -68,7 +68,7 @@ namespace DataAdapter
 							}
 							MemoryStream ms = new MemoryStream(Convert.FromBase64String(itemNode.ChildNodes[0].InnerText));
 							Bitmap img = new Bitmap(ms);
-							img.Save(filepath);
+							img.Save(filepath.Replace('\\', Path.DirectorySeparatorChar));
 
 							string fileName = featureId + @"_" + i.ToString() + @".bmp";
 
@@ -258,7 +258,7 @@ namespace DataAdapter
 
 			MemoryStream ms = new MemoryStream(entity);
 			Bitmap img = new Bitmap(ms);
-			img.Save(filePath);
+			img.Save(filePath.Replace('\\', Path.DirectorySeparatorChar));
 
 			// Only the file name is returned, relative to the well folder.
 			return filePath.Substring(path.Length);

@@ -217,7 +217,7 @@ namespace DataAdapter
 				{
 					column.DefaultValue = 0;
 				}
-				else if (columns[i].ColumnType == DataCommon.ConfigManager.DBMColumnType.Code)
+				else if (columns[i].ColumnType == DataCommon.ConfigManager.DBMColumnType.ComboBox)
 				{
 					if (columns[i].Values.Count > 0)
 					{
@@ -247,6 +247,8 @@ namespace DataAdapter
             xmlColumns.Add(vColumn);
 
             dt.Columns.AddRange(xmlColumns.ToArray());
+            // WriteData and FindNode match the file's rows by these key columns.
+            dt.PrimaryKey = pks.ToArray();
 			return dt;
 		}
 

@@ -49,7 +49,7 @@ namespace DataCommon
             string exePath = ConfigManager.GetExePath();
             // Drops the last folder of the startup path, so config and ResX sit beside the exe
             // folder, not in it.
-            string DirPath = exePath.Substring(0, exePath.LastIndexOf("\\"));
+            string DirPath = exePath.Substring(0, exePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
             string xconfigpath = DirPath + "\\config\\XConfig.xml";
             theDoc.Load(xconfigpath);
             // Takes the first Item under the MultiLanguage root; its Name picks the folder, e.g.

@@ -13,12 +13,19 @@ namespace DataManager
     public class MDIFormCreator
     {
         /// <summary>
-        /// Callers must handle null: every featureID, whatever its value, currently yields no
-        /// window, and wellName is not read.
+        /// The curve feature gets the curve window; every other feature the table window.
         /// </summary>
         public static frmMDI CreateInstance(string wellName, int featureID)
         {
             frmMDI frmMdi = null;
+            if (featureID == (int)FeatureId.PROSPPOCHANGERUNNING)
+            {
+                frmMdi = new frmXData_Curve(wellName, featureID);
+            }
+            else
+            {
+                frmMdi = new frmXData(wellName, featureID);
+            }
             return frmMdi;
         }
     }

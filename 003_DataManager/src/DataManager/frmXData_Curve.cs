@@ -1,7 +1,9 @@
 using System;
+using System.Data;
 using System.Windows.Forms;
 
 using DataCommon;
+using DataManager.DataWindows;
 
 namespace DataManager
 {
@@ -20,24 +22,32 @@ namespace DataManager
 
         private void frmXData_Curve_Load(object sender, EventArgs e)
         {
-            
+            tlsCurve.Visible = true;
+            // The grid docks last, below the curve toolbar.
+            dgvData.BringToFront();
         }
 
         /// <summary>
-        /// Virtual so a derived form can replace this placeholder; the toolbar holding the Curve
-        /// button starts hidden.
+        /// Opens the point editor on the current curve row; OK writes the points into the row.
         /// </summary>
         protected virtual void tBtnCurve_Click(object sender, EventArgs e)
         {
-            MessageBox.Show("frmXData_Curve Curve Button Click");
+            if (dgvData.CurrentRow == null)
+            {
+                return;
+            }
+            DataRow row = ((DataRowView)dgvData.CurrentRow.DataBoundItem).Row;
+            WellCurvePointEdit pointEdit = new WellCurvePointEdit(WellName, FeatureID.ToString(), row);
+            pointEdit.ShowDialog();
         }
 
         /// <summary>
-        /// Replaces the base form's Add handler with a placeholder message.
+        /// Adds a curve row as the base form does, then opens the point editor on it.
         /// </summary>
         protected override void tBtnAdd_Click(object sender, EventArgs e)
         {
-            MessageBox.Show("frmXData_Curve Add Button Click");
+            base.tBtnAdd_Click(sender, e);
+            tBtnCurve_Click(sender, e);
         }
     }
 }

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using System.Data;
-using MagicLibrary;
 using DataCommon;
 using System.Drawing;
 
