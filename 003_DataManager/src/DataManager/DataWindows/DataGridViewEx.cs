@@ -487,11 +487,11 @@ namespace DataManager.DataWindows
             DialogResult dr = MessageBox.Show(str_Message, LanguageManager.GetMsgContent("001"), MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
             if (dr == DialogResult.OK)
             {
-                // Removing a grid row deletes the bound page row, and the RowDeleting and
+                // Deleting the bound page row removes the grid row, and the RowDeleting and
                 // RowDeleted handlers carry the deletion to the view and full table.
                 foreach (DataGridViewRow row in SelectedRows)
                 {
-                    Rows.Remove(row); 
+                    ((DataRowView)row.DataBoundItem).Delete();
                  }
                 this.RefreshGridData();
             }            

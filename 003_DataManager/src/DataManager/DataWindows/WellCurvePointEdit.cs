@@ -153,11 +153,11 @@ namespace DataManager.DataWindows
                         dgvData.CurrentRow.Selected = true;
                     }
 
-                    // Rows are removed one at a time because each removal shrinks SelectedRows.
+                    // Rows are deleted one at a time because each deletion shrinks SelectedRows.
                     // Deleting the bound rows sets m_dataChanged.
                     while (dgvData.SelectedRows.Count > 0)
                     {
-                        dgvData.Rows.Remove(dgvData.SelectedRows[0]);
+                        ((DataRowView)dgvData.SelectedRows[0].DataBoundItem).Delete();
                     }
                 }
                 finally
