@@ -59,7 +59,7 @@ namespace DataManagerHost
                 }
             }
             frmMDI window = MDIFormCreator.CreateInstance(wellName, featureID);
-            Crownwood.Magic.Controls.TabPage page = new Crownwood.Magic.Controls.TabPage(window.Text, window);
+            Crownwood.Magic.Controls.TabPage page = new Crownwood.Magic.Controls.TabPage(wellName + " - " + m_navigator.CurrentDataType, window);
             m_tabMain.TabPages.Add(page);
             m_tabMain.SelectedTab = page;
         }

@@ -94,12 +94,17 @@ namespace DataManager.DataWindows
                 }
             }
 
+            // The points are put in coordinate order once, here. The grid is not kept sorted:
+            // under Mono a sorted grid writes an edited coordinate into every row that the edited
+            // row passes on its way to its new place.
+            m_DataSource.DefaultView.Sort = m_DataSource.Columns[0].ColumnName; //按坐标升序排序
+            m_DataSource = m_DataSource.DefaultView.ToTable();
+
             // Handlers are attached only after loading, so the stored points do not count as a
             // change.
             m_DataSource.RowChanged += new DataRowChangeEventHandler(m_DataSource_RowChanged);
             m_DataSource.RowDeleted += new DataRowChangeEventHandler(m_DataSource_RowDeleted);
             dgvData.DataSource = m_DataSource;
-            dgvData.Sort(dgvData.Columns[0], ListSortDirection.Ascending); //按坐标升序排序
 
             // Duplicate coordinates in stored data are flagged at once. This also sets
             // m_dataChanged, so OK validates again instead of just closing.
