@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using DataCommon;
 using DataServer;
-using DataManager.DataWindows;
 
 namespace DataManager
 {
@@ -117,13 +116,11 @@ namespace DataManager
                 // A second new row with the default key values breaks the table's key.
                 MessageBox.Show(ex.Message);
             }
-            ShowPageInfo();
         }
 
         private void tBtnDelete_Click(object sender, EventArgs e)
         {
             dgvData.DeleteDataViewRow();
-            ShowPageInfo();
         }
 
         private void tBtnSave_Click(object sender, EventArgs e)
