@@ -69,6 +69,8 @@ namespace DataAdapter
 							MemoryStream ms = new MemoryStream(Convert.FromBase64String(itemNode.ChildNodes[0].InnerText));
 							Bitmap img = new Bitmap(ms);
 							img.Save(filepath.Replace('\\', Path.DirectorySeparatorChar));
+							img.Dispose();
+							ms.Dispose();
 
 							string fileName = featureId + @"_" + i.ToString() + @".bmp";
 
@@ -259,6 +261,8 @@ namespace DataAdapter
 			MemoryStream ms = new MemoryStream(entity);
 			Bitmap img = new Bitmap(ms);
 			img.Save(filePath.Replace('\\', Path.DirectorySeparatorChar));
+			img.Dispose();
+			ms.Dispose();
 
 			// Only the file name is returned, relative to the well folder.
 			return filePath.Substring(path.Length);

@@ -120,6 +120,11 @@ namespace DataAdapter
                     // g+1.
                     splitList.Add(onlyCurvePoints);  //只有曲线点值;
                 }
+                else
+                {
+                    // A column with no trace keeps its slot too.
+                    splitList.Add(null);
+                }
             }
 
             if (splitList.Count > 0)
@@ -366,7 +371,7 @@ namespace DataAdapter
                         // the curve's own values. The min and max written below are therefore the
                         // value range, even though the variables are named after depth. If every
                         // row is null, the null value is used for both.
-                        dt.DefaultView.RowFilter = dt.Columns[m].ColumnName + "<>" + dt.Columns[m].DefaultValue;
+                        dt.DefaultView.RowFilter = dt.Columns[m].ColumnName + "<>" + Convert.ToString(dt.Columns[m].DefaultValue, System.Globalization.CultureInfo.InvariantCulture);
                         dt.DefaultView.Sort = dt.Columns[m].ColumnName;
                         double mindepth = dt.DefaultView.Count > 0 ? Convert.ToDouble(dt.DefaultView[0][dt.Columns[m].ColumnName]) : Convert.ToDouble(dt.Columns[m].DefaultValue);
                         double maxdepth = dt.DefaultView.Count > 0 ? Convert.ToDouble(dt.DefaultView[dt.DefaultView.Count - 1][dt.Columns[m].ColumnName]) : Convert.ToDouble(dt.Columns[m].DefaultValue);

@@ -5,6 +5,7 @@ using System.Data;
 using System.Text;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 using DataCommon;
 #endregion
@@ -61,9 +62,9 @@ namespace DataAdapter
                 {
                     string s_tmp = lines[i].ToString();
                     string[] str1 = s_tmp.Split('\t');
-                    azi = double.Parse(str1[0]);
-                    inc = double.Parse(str1[1]);
-                    m_depth = double.Parse(str1[2]);                    
+                    azi = double.Parse(str1[0], CultureInfo.InvariantCulture);
+                    inc = double.Parse(str1[1], CultureInfo.InvariantCulture);
+                    m_depth = double.Parse(str1[2], CultureInfo.InvariantCulture);                    
                     DataRow row = dt.NewRow();
                     row["Depth"] = m_depth;
                     row["Inclination"] = inc;
@@ -98,9 +99,9 @@ namespace DataAdapter
                 string[] stemp = filepath.Split(',');
                 for (int i = 0; i < stemp.Length; i = i + 3)
                 {
-                    azi = double.Parse(stemp[i]);
-                    inc = double.Parse(stemp[i + 1]);
-                    m_depth = double.Parse(stemp[i + 2]);
+                    azi = double.Parse(stemp[i], CultureInfo.InvariantCulture);
+                    inc = double.Parse(stemp[i + 1], CultureInfo.InvariantCulture);
+                    m_depth = double.Parse(stemp[i + 2], CultureInfo.InvariantCulture);
                     DataRow row = dt.NewRow();
                     row["Depth"] = m_depth;
                     row["Inclination"] = inc;
@@ -175,11 +176,13 @@ namespace DataAdapter
                 azi = double.Parse(row["Azimuth"].ToString());
                 inc = double.Parse(row["Inclination"].ToString());
                 m_depth = double.Parse(row["Depth"].ToString());
-                strBuilder.Append(azi);
+                // Points are written with a dot as decimal separator, since the comma and the
+                // space separate the values.
+                strBuilder.Append(azi.ToString(CultureInfo.InvariantCulture));
                 strBuilder.Append(",");
-                strBuilder.Append(inc);
+                strBuilder.Append(inc.ToString(CultureInfo.InvariantCulture));
                 strBuilder.Append(",");
-                strBuilder.Append(m_depth);
+                strBuilder.Append(m_depth.ToString(CultureInfo.InvariantCulture));
                 if (i != dtTmp.Rows.Count - 1)
                 {
                     strBuilder.Append(" ");
@@ -188,8 +191,11 @@ namespace DataAdapter
 
             string data = strBuilder.ToString();
             string file = wellId + "\\" + wellId + "_Deviation.txt";
-            // Only the deviation file is rewritten. The XML node keeps its existing path.
+            // The node is pointed at the rewritten deviation file, so older inline points are
+            // not read again.
             CreateFile( _dataPath + file, data);
+            nodeTrace.InnerText = file;
+            nodeTrace.Attributes["DataFormat"].Value = "-1";
         }
 
         /// <summary>

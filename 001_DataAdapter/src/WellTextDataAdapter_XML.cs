@@ -96,9 +96,8 @@ namespace DataAdapter
                 }
                 sb.Append(">");
                 sb.Append(@"<Text>");
-                // Text is appended as raw markup, not escaped, so characters such as < or & in a
-                // note end up in the XML as they stand.
-                sb.Append(dt.DefaultView[i]["Text"].ToString());
+                // Text is escaped, so characters such as < or & in a note stay text.
+                sb.Append(System.Security.SecurityElement.Escape(dt.DefaultView[i]["Text"].ToString()));
 
                 sb.Append(@"</Text>");
                 sb.Append("</Item>");

@@ -95,6 +95,11 @@ namespace Tests.DataAdapter
                 Assert.Equal("File", item.Attributes["form"].Value);
                 Assert.Null(item.Attributes["sampleRate"]);
                 Assert.True(File.Exists(area.DataPath + "W1/W1_钻压.txt"));
+
+                // A curve column without a trace keeps its place, so later curves stay in theirs.
+                area.WriteWell("W2", "<CurveTrace did='1000202' pn='转速'><Item name='转速' start='100' sampleRate='0.5' nullvalue='-1' form='SampleRate'>7,8</Item></CurveTrace>");
+                dt = Service.GetData("W2", "1000020");
+                Assert.Equal(new[] { -9999.0, 8.0 }, new[] { Convert.ToDouble(dt.Rows[1]["WOB"]), Convert.ToDouble(dt.Rows[1]["RPM"]) });
             }
         }
 
@@ -111,6 +116,13 @@ namespace Tests.DataAdapter
                 Assert.Equal("-1", path.Attributes["DataFormat"].Value);
                 Assert.Equal("W1\\W1_Deviation.txt", path.InnerText);
                 Assert.Equal(2, Service.GetData("W1", "1000030").Rows.Count);
+
+                // A save over inline points points the file at the saved ones.
+                area.WriteWell("W2", "", "<Path DataFormat='1'>10,1,100</Path>");
+                dt = Service.GetData("W3", "1000030");
+                dt.Rows.Add(300.0, 3.0, 30.0);
+                Service.SaveData("W2", "1000030", dt);
+                Assert.Equal(300.0, Convert.ToDouble(Service.GetData("W2", "1000030").Rows[0]["Depth"]));
             }
         }
 

@@ -200,6 +200,15 @@ namespace Tests.DataServer
                 back.Rows[0]["Text"] = "固井";
                 Service.SaveData("W1", "1000052", back);
                 Assert.Equal("固井", Service.GetData("W1", "1000052").Rows[0]["Text"]);
+
+                // A hundred changes rebuild the table; markup characters in a note stay text.
+                DataTable many = Service.GetData("W1", "1000052");
+                for (int i = 0; i < 100; i++)
+                {
+                    many.Rows.Add(2000.0 + i, 2001.0 + i, "a<b & c");
+                }
+                Service.SaveData("W1", "1000052", many);
+                Assert.Equal("a<b & c", Service.GetData("W1", "1000052").Rows[100]["Text"]);
             }
         }
 
