@@ -51,10 +51,9 @@ namespace DataCommon
                     {
                         foreach (ToolStripItem subcontrol in (item as ToolStrip).Items)
                         {
-                            // The XPath starts with "//", so it searches the whole document rather
-                            // than under formNode; a same-named control under another form can
-                            // match first.
-                            controlnode = formNode.SelectSingleNode("//control[@name='" + item.Name + "']/subcontrol[@name='" + subcontrol.Name + "']");
+                            // Searched under formNode, this form's entry for the control, so a
+                            // same-named control under another form does not match.
+                            controlnode = formNode.SelectSingleNode("subcontrol[@name='" + subcontrol.Name + "']");
                             if (controlnode != null)
                             {
                                 subcontrol.Text = controlnode.Attributes["text"].Value;
@@ -67,9 +66,8 @@ namespace DataCommon
                     {
                         foreach (Control subcontrol in item.Controls)
                         {
-                            // Same document-wide search as for ToolStrip items, so panel child
-                            // names should be unique across forms.
-                            controlPanelNode = formNode.SelectSingleNode("//control[@name='" + item.Name + "']/subcontrol[@name='" + subcontrol.Name + "']");
+                            // Searched under this form's entry, as for ToolStrip items.
+                            controlPanelNode = formNode.SelectSingleNode("subcontrol[@name='" + subcontrol.Name + "']");
                             if (controlPanelNode != null)
                             {
                                 subcontrol.Text = controlPanelNode.Attributes["text"].Value;

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -60,6 +61,25 @@ namespace Tests.DataCommon
         [Fact]
         public void LanguageTexts()
         {
+            // Another form with controls of the same names comes first in the file.
+            string file = ConfigManager.GetResourcePath() + @"\Language\DataManager.xml";
+            byte[] original = File.ReadAllBytes(file);
+            File.WriteAllText(file, File.ReadAllText(file).Replace("<form name=\"frmMDI\"",
+                "<form name=\"Other\" text=\"\"><control name=\"tlsPoints\" text=\"\"><subcontrol name=\"tBtnAdd\" text=\"x\" /></control><control name=\"panBtn\" text=\"\"><subcontrol name=\"btnOK\" text=\"y\" /></control></form><form name=\"frmMDI\""));
+            try
+            {
+                InitializeTheCurveEditorsTexts();
+            }
+            finally
+            {
+                File.WriteAllBytes(file, original);
+            }
+            Assert.Equal("提示", LanguageManager.GetMsgContent("001"));
+            Assert.Null(LanguageManager.GetMsgContent("no-such-id"));
+        }
+
+        private static void InitializeTheCurveEditorsTexts()
+        {
             using (Form form = new Form())
             {
                 form.Name = "WellCurvePointEdit";
@@ -85,8 +105,6 @@ namespace Tests.DataCommon
                 Assert.Equal("确定(&O)", ok.Text);
                 Assert.Equal("unchanged", other.Text);
             }
-            Assert.Equal("提示", LanguageManager.GetMsgContent("001"));
-            Assert.Null(LanguageManager.GetMsgContent("no-such-id"));
         }
     }
 }
