@@ -125,6 +125,39 @@ namespace Tests.DataManager
         }
 
         [Fact]
+        public void RowsPastedPastThePageEndGoToTheNextPages()
+        {
+            DataTable dt = Table(1, 2);
+            DataGridViewEx grid = Grid(dt, 2);
+            grid.CurrentCell = grid.Rows[1].Cells["t"];
+            Clipboard.SetText("100\t101\t\tp1\r\n200\t201\t\tp2\r\n300\t301\t\tp3");
+            grid.DataGirdViewCellPaste();
+            Assert.Equal(3, grid.CurrentPage);
+            Assert.Equal(new[] { 300.0 }, Tops(grid));
+            grid.Rows[0].Cells["remark"].Value = "edited";
+            Assert.Equal(new[] { "r1", "r2", "p1", "p2", "edited" }, dt.Rows.Cast<DataRow>().Select(r => (string)r["remark"]));
+        }
+
+        [Fact]
+        public void WithoutPagingAcceptedChangesStayShown()
+        {
+            DataGridViewEx grid = Grid(Table(1, 2), 0);
+            grid.AcceptDataSourceChanges();
+            Assert.Equal(new[] { 1.0, 2.0 }, Tops(grid));
+        }
+
+        [Fact]
+        public void ClearedGridTakesAnImportAsItsTable()
+        {
+            DataGridViewEx grid = Grid(Table(1), 10);
+            grid.DataSource = null;
+            Assert.Empty(grid.Rows);
+            Assert.True(grid.ImportDataTableRows(Table(5, 6)));
+            Assert.Equal(new[] { 5.0, 6.0 }, Tops(grid));
+            Assert.Equal(2, grid.DataSource.Rows.Count);
+        }
+
+        [Fact]
         public void PastedRowsGetTheirThickness()
         {
             DataTable dt = Table(1);

@@ -55,6 +55,16 @@ namespace Tests.DataManager
                 decimalBox.LoseFocus();
                 Assert.Equal("12.50", decimalBox.Text);
 
+                // No digit goes in front of the sign, and no second dot before the first.
+                integer.Text = "-5";
+                integer.Select(0, 0);
+                integer.Type("1");
+                Assert.Equal("-5", integer.Text);
+                decimalBox.Text = "1.5";
+                decimalBox.Select(1, 0);
+                decimalBox.Type(".");
+                Assert.Equal("1.5", decimalBox.Text);
+
                 Assert.True(readOnly.ReadOnly);
             }
         }

@@ -1,8 +1,10 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DataManager;
 using DataManager.DataWindows;
@@ -152,6 +154,39 @@ namespace Tests.DataManager
                     Ui.Button(form, "tBtnSave").PerformClick();
                 }
                 Assert.Equal("1840\t99", File.ReadAllLines(area.DataPath + "W1/W1_GR.txt").Last());
+            }
+        }
+
+        [Fact]
+        public void PointEditorRangeLeavesOutPointsWithoutAValue()
+        {
+            using (WorkArea area = new WorkArea("W1"))
+            {
+                WriteGrCurve(area);
+                DataRow row = DataServiceManager.CreateService().GetData("W1", "1000005").Rows[0];
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                try
+                {
+                    // A curve with no null marker, then a marker under a decimal-comma culture.
+                    foreach (object nullValue in new object[] { DBNull.Value, -999.25 })
+                    {
+                        Thread.CurrentThread.CurrentCulture = nullValue == DBNull.Value ? culture : new CultureInfo("de-DE");
+                        row["nullvalue"] = nullValue;
+                        row["minvalue"] = row["maxvalue"] = 0.0;
+                        row["points"] = DBNull.Value;
+                        using (WellCurvePointEdit edit = new WellCurvePointEdit("W1", "1000005", row))
+                        {
+                            edit.Show();
+                            Ui.Button(edit, "tBtnAdd").PerformClick();
+                            Ui.Find<Button>(edit, "btnOK").PerformClick();
+                        }
+                        Assert.Equal(new object[] { 4, 45.0, 88.0 }, new object[] { row["count"], row["minvalue"], row["maxvalue"] });
+                    }
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
             }
         }
 

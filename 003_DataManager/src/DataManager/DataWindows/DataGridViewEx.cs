@@ -77,6 +77,13 @@ namespace DataManager.DataWindows
             {
                 _dataSource = value;
                 this._viewDT = _dataSource;
+                if (this._viewDT == null)
+                {
+                    // No source clears the grid and drops the page.
+                    this._pageDT = null;
+                    base.DataSource = null;
+                    return;
+                }
                 this._pageDT = _viewDT.Clone();
                 this._deletedDT = _viewDT.Clone();
                 this.InitCheckTableCloumns();
@@ -395,8 +402,8 @@ namespace DataManager.DataWindows
         {
             if (_pageDT == null) return ;           
             
-            // The new row goes just below the selected row or cell; with nothing selected and an
-            // empty page it goes at the top.
+            // The new row goes just below the selected row or cell; with nothing selected it goes
+            // at the top.
             int index = 1;
             if (SelectedRows.Count == 1)
             {
@@ -410,7 +417,7 @@ namespace DataManager.DataWindows
                 DataRow dr = _pageDT.NewRow();
                 _pageDT.Rows.InsertAt(dr, index);
             }
-            else if (_pageDT.Rows.Count < 1)
+            else
             {
                 index = 0;
                 DataRow dr = _pageDT.NewRow();
@@ -437,11 +444,12 @@ namespace DataManager.DataWindows
         {
             if (dt == null) return false;
 
-            // With no data source yet, the imported table becomes the view itself, and its rows
-            // are then added a second time through the page.
+            // With no data source yet, an empty copy of the imported table becomes the full table
+            // and the view, and the rows reach it through the page.
             if (this._viewDT == null)
             {
-                this._viewDT = dt;
+                this._dataSource = this._viewDT = dt.Clone();
+                base.DataSource = this._viewDT.DefaultView;
                 this._pageDT = this._viewDT.Clone();
                 this._deletedDT = this._viewDT.Clone();
                 this._pageDT.RowChanged += new DataRowChangeEventHandler(_pageDT_RowChanged);
@@ -667,7 +675,7 @@ namespace DataManager.DataWindows
             // Rebuilds the check table from scratch and redraws the page so error marks match the
             // data.
             this.InitCheckTableCloumns();
-            this.ShowPageData(_currentPage);
+            this.CurrentPage = _currentPage;
         }
 
         private void DataGridViewEx_KeyDown(object sender, KeyEventArgs e)
@@ -783,11 +791,12 @@ namespace DataManager.DataWindows
                             // new row at their defaults.
                             if (k >= rowColumn.Length) break;
                         }
-                        // When the page fills up, later rows go to the top of the next page
-                        // number; the page is not reloaded here.
+                        // When the page fills up, later rows go to the top of the next page,
+                        // which is loaded first.
                         if (curRowIndex >= this.PageSize && this.PageSize > 0)
                         {
                             this._currentPage = this._currentPage + 1;
+                            this.ShowPageData(this._currentPage);
                             curRowIndex = 0;
                         }
                         this._pageDT.Rows.InsertAt(dr, curRowIndex);
@@ -832,7 +841,7 @@ namespace DataManager.DataWindows
 
             if (this.Columns[e.ColumnIndex] is DataGridViewButtonColumn)
             {
-                DataRow dr = null;
+                DataRow dr = ((DataRowView)row.DataBoundItem).Row;
 
                 DataGridViewRow IDGVDR = this.Rows[e.RowIndex];
 
@@ -893,7 +902,7 @@ namespace DataManager.DataWindows
             }
 
             this._deletedDT.Rows.Clear();
-            this.ShowPageData(_currentPage);
+            this.CurrentPage = _currentPage;
             this.DataChanged = false;
         }
 
@@ -921,6 +930,7 @@ namespace DataManager.DataWindows
                 Color clrBackColor = Color.FromArgb(20, Color.Gray); //透明度设置
                 SolidBrush sb = new SolidBrush(clrBackColor);
                 e.Graphics.FillRectangle(sb, this.ClientRectangle); //绘制一层灰色 透明的图层
+                sb.Dispose();
             }
         }
     }

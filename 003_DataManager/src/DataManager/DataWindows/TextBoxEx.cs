@@ -42,8 +42,8 @@ namespace DataManager.DataWindows
                         case 0x38:
                         case 0x39:
                             // A digit is allowed only when no minus sign exists or the caret sits
-                            // at or after it, so no digit can be typed in front of the sign.
-                            if (iDashIndex == -1 || this.SelectionStart >= iDashIndex)
+                            // after it, so no digit can be typed in front of the sign.
+                            if (iDashIndex == -1 || this.SelectionStart > iDashIndex)
                             {
                                 break;
                             }
@@ -56,7 +56,7 @@ namespace DataManager.DataWindows
                             break;
                         case 0x2D://-
                             // A minus sign is accepted only at position zero when none exists yet;
-                            // with one present, only a caret at or before it lets the key through.
+                            // with one present, only a selection that covers it lets the key through.
                             if (iDashIndex == -1)
                             {
                                 if (this.SelectionStart > 0)
@@ -64,7 +64,7 @@ namespace DataManager.DataWindows
                             }
                             else
                             {
-                                if (this.SelectionStart > iDashIndex)
+                                if (this.SelectionStart > iDashIndex || this.SelectionStart + this.SelectionLength <= iDashIndex)
                                     m.WParam = IntPtr.Zero;
                             }
                             break;
@@ -73,7 +73,7 @@ namespace DataManager.DataWindows
                             {
                                 // A second dot is refused unless the current selection covers the
                                 // existing dot, because typing would then replace it.
-                                if (iDotIndex == -1 || iDotIndex >= this.SelectionStart && iDotIndex <= this.SelectionStart + this.SelectionLength)
+                                if (iDotIndex == -1 || iDotIndex >= this.SelectionStart && iDotIndex < this.SelectionStart + this.SelectionLength)
                                     break;
                                 m.WParam = IntPtr.Zero; //清除消息
                             }
@@ -91,8 +91,9 @@ namespace DataManager.DataWindows
                     if (iData.GetDataPresent(DataFormats.Text))
                     {
                         string str = (string)iData.GetData(DataFormats.Text);
-                        // The pattern is checked against the clipboard text alone, not the text it
-                        // would produce once merged with the existing value.
+                        // The pattern is checked against the text the paste would produce once
+                        // merged with the existing value.
+                        str = this.Text.Remove(this.SelectionStart, this.SelectionLength).Insert(this.SelectionStart, str);
                         if (!Regex.IsMatch(str, MatchStringFormat))
                         {
                             // Returning before base.WndProc drops the paste, so the control text
@@ -227,7 +228,7 @@ namespace DataManager.DataWindows
                 if (value == InputFormat.Integer)
                     MatchStringFormat = @"^-?([1-9]\d*|0)$";
                 else if (value == InputFormat.Decimal)
-                    MatchStringFormat = @"-?([1-9]\d*\.\d*|0\.\d*[1-9]\d*|0?\.0+|0)$";
+                    MatchStringFormat = @"^-?([1-9]\d*\.?\d*|0\.\d*[1-9]\d*|0?\.0+|0)$";
                 else if (value == InputFormat.ReadOnly)
                     ReadOnly = true;
             }

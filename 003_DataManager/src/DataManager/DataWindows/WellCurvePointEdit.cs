@@ -264,9 +264,11 @@ namespace DataManager.DataWindows
                     m_Row["count"] = nPointCount;
                     m_Row["start"] = m_DataSource.DefaultView[0][0].ToString();
                     m_Row["end"] = m_DataSource.DefaultView[nPointCount - 1][0].ToString();
-                    // Rows holding the null marker are filtered out before sorting by value. If
-                    // every value is the marker, minvalue and maxvalue keep their old contents.
-                    m_DataSource.DefaultView.RowFilter = m_DataSource.Columns[1].ColumnName + "<>" + m_Row["nullvalue"].ToString();
+                    // Rows holding the null marker, or no value when the curve has no marker, are
+                    // filtered out before sorting by value. If every value is the marker, minvalue
+                    // and maxvalue keep their old contents.
+                    m_DataSource.DefaultView.RowFilter = m_Row["nullvalue"] == DBNull.Value ? m_DataSource.Columns[1].ColumnName + " IS NOT NULL"
+                        : m_DataSource.Columns[1].ColumnName + "<>" + Convert.ToString(m_Row["nullvalue"], System.Globalization.CultureInfo.InvariantCulture);
                     m_DataSource.DefaultView.Sort = m_DataSource.Columns[1].ColumnName; //按因变量排序
                     if (m_DataSource.DefaultView.Count > 0)
                     {
