@@ -181,6 +181,12 @@ namespace Tests.DataManager
                             Ui.Find<Button>(edit, "btnOK").PerformClick();
                         }
                         Assert.Equal(new object[] { 4, 45.0, 88.0 }, new object[] { row["count"], row["minvalue"], row["maxvalue"] });
+                        // The added point is read again, with or without a value.
+                        using (WellCurvePointEdit edit = new WellCurvePointEdit("W1", "1000005", row))
+                        {
+                            edit.Show();
+                            Assert.Equal(4, Ui.Find<DataGridView>(edit, "dgvData").Rows.Count);
+                        }
                     }
                 }
                 finally

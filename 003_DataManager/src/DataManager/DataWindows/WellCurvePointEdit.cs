@@ -88,7 +88,9 @@ namespace DataManager.DataWindows
                         string[] values = pairs[i].Split(',');
                         DataRow row = m_DataSource.NewRow();
                         row["t"] = values[0];
-                        row["value"] = values[1];
+                        // A point saved without a value, as on a curve with no null marker, stays
+                        // without one.
+                        row["value"] = values[1] == "" ? (object)DBNull.Value : values[1];
                         m_DataSource.Rows.Add(row);
                     }
                 }
