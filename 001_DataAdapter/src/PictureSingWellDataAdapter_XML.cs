@@ -299,9 +299,7 @@ namespace DataAdapter
 		/// <returns></returns>
 		private XmlNode CreateNewNode(XmlNode node, DataRow row)
 		{
-			XmlNode newNode = null;
-
-			newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
+			XmlNode newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
 			XmlAttribute attr = node.OwnerDocument.CreateAttribute("t");
 			attr.Value = row["t"].ToString();
 			newNode.Attributes.Append(attr);

@@ -168,10 +168,9 @@ namespace DataAdapter
 			{
 				CreateDoc(doc, wellId);
 			}
-			string xPath = String.Empty;
 			// featureId is placed inside single quotes in the XPath, so an id containing an
 			// apostrophe changes the expression.
-			xPath = string.Format(@"Layers/WellBore/TraceDataSet/*[@did='{0}']", featureId);
+			string xPath = string.Format(@"Layers/WellBore/TraceDataSet/*[@did='{0}']", featureId);
 			XmlNode nodeTrace = SelectXmlNode(doc.DocumentElement, xPath);
 			if (nodeTrace == null)
 			{
@@ -266,9 +265,7 @@ namespace DataAdapter
 			{
 				return;
 			}
-            string traceOuterXml = string.Empty;
-
-            traceOuterXml = traceNode.OuterXml;
+            string traceOuterXml = traceNode.OuterXml;
             string nsStr = doc.DocumentElement.NamespaceURI;
             if (string.Empty != nsStr)
             {
@@ -611,7 +608,6 @@ namespace DataAdapter
 		/// <returns></returns>
 		protected XmlNode FindNode(XmlNode node,DataRow row,DataColumn[] pk,bool original)
 		{
-			XmlNode targetNode = null;
 			// Example: key columns wn (string) and t give *[@wn='A' and @t=100]. Non-string keys
 			// are left unquoted, so they are compared as numbers.
 			StringBuilder xpath = new StringBuilder("*[");
@@ -641,9 +637,7 @@ namespace DataAdapter
 			}
 			xpath.Append("]");
 
-			targetNode = SelectXmlNode(node, xpath.ToString());
-
-			return targetNode;
+			return SelectXmlNode(node, xpath.ToString());
 		}
 
         /// <summary>
@@ -653,9 +647,7 @@ namespace DataAdapter
         /// <returns></returns>
         protected virtual XmlNode CreateNewNode(XmlNode node, DataRow row, List<DataColumn> columns)
         {
-            XmlNode newNode = null;
-
-            newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
+            XmlNode newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
 
             for (int i = 0; i < columns.Count; i++)
             {
@@ -675,7 +667,6 @@ namespace DataAdapter
 		/// <returns></returns>
 		protected virtual string BuildDataXML(DataTable dt)
 		{
-			string retStr = string.Empty;
 			dt.DefaultView.Sort = "t,b asc";
 			StringBuilder strBuilder = new StringBuilder();
 
@@ -701,8 +692,7 @@ namespace DataAdapter
                 //尾部标签（XML的语法规则）
                 strBuilder.Append("></Item>");
             }
-			retStr = strBuilder.ToString();
-			return retStr;
+			return strBuilder.ToString();
 		}
 
 		/// <summary>

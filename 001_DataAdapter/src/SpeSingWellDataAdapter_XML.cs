@@ -61,28 +61,24 @@ namespace DataAdapter
         /// <returns></returns>
         protected override XmlNode CreateNewNode(XmlNode node, DataRow row, List<DataColumn> columns)
         {
-            XmlNode newNode = null;
-
-            newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
+            XmlNode newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
+			for (int i = 0; i < columns.Count; i++)
 			{
-				for (int i = 0; i < columns.Count; i++)
+				// Only the last column in the list goes to the Symbol child. This holds only
+				// while sID is the last configured column other than the serial-number column.
+				if (i < columns.Count - 1)
 				{
-					// Only the last column in the list goes to the Symbol child. This holds only
-					// while sID is the last configured column other than the serial-number column.
-					if (i < columns.Count - 1)
-					{
-						XmlAttribute attr = node.OwnerDocument.CreateAttribute(columns[i].ColumnName);
-						attr.Value = row[columns[i]].ToString();
-						newNode.Attributes.Append(attr);
-					}
-					else
-					{
-						XmlElement symbolNode = node.OwnerDocument.CreateElement("Symbol", node.NamespaceURI);
-						XmlAttribute attr = node.OwnerDocument.CreateAttribute(columns[i].ColumnName);
-						attr.Value = row[columns[i]].ToString();
-						symbolNode.Attributes.Append(attr);
-						newNode.AppendChild(symbolNode);
-					}
+					XmlAttribute attr = node.OwnerDocument.CreateAttribute(columns[i].ColumnName);
+					attr.Value = row[columns[i]].ToString();
+					newNode.Attributes.Append(attr);
+				}
+				else
+				{
+					XmlElement symbolNode = node.OwnerDocument.CreateElement("Symbol", node.NamespaceURI);
+					XmlAttribute attr = node.OwnerDocument.CreateAttribute(columns[i].ColumnName);
+					attr.Value = row[columns[i]].ToString();
+					symbolNode.Attributes.Append(attr);
+					newNode.AppendChild(symbolNode);
 				}
 			}
             return newNode;
@@ -95,7 +91,6 @@ namespace DataAdapter
 		/// <returns></returns>
 		protected override string BuildDataXML(DataTable dt)
 		{
-			string retStr = string.Empty;
 			dt.DefaultView.Sort = "t,b asc";
 			StringBuilder strBuilder = new StringBuilder();
             //去除ID列，自动增加，没有实际意义
@@ -125,8 +120,7 @@ namespace DataAdapter
                 strBuilder.Append(@"""/>");
                 strBuilder.Append("</Item>");
             }
-			retStr = strBuilder.ToString();
-			return retStr;
+			return strBuilder.ToString();
 		}
 	}
 }

@@ -43,10 +43,10 @@ namespace DataAdapter
         protected override void ReadData(XmlDocument doc, string wellId, string featureId, DataTable dt)
         {
             // 读单井曲线数据
-            string sql = "Layers/WellBore/TraceDataSet/CurveTrace[@did='' or @did='0' or @did='1000005']";
-            // Only curve traces whose did attribute is empty, "0" or "1000005" are loaded; other
-            // traces under the same data set are left out of this table.
-            XmlNodeList nodes = SelectXmlNodeList(doc.DocumentElement, sql);
+            string xPath = "Layers/WellBore/TraceDataSet/CurveTrace[@did='' or @did='0' or @did='" + (int)FeatureId.PROSPPOCHANGERUNNING + "']";
+            // Only curve traces whose did attribute is empty, "0" or this feature's id are loaded;
+            // other traces under the same data set are left out of this table.
+            XmlNodeList nodes = SelectXmlNodeList(doc.DocumentElement, xPath);
 
             if (nodes == null) return;
             int nodeCount = nodes.Count;
@@ -56,7 +56,7 @@ namespace DataAdapter
             DataRow drOne;
             string exist;  //是否已存在曲线文件
             string file;
-            string date;
+            string points;
             for (int i = 0; i < nodeCount; i++)
             {
                 // Only the first child of each trace is read as its item, and a trace with no
@@ -90,10 +90,10 @@ namespace DataAdapter
                         if (exist != "File")
                         {
                             file = _dataPath + wellId + "\\" + wellId + "_" + node.Attributes["name"].Value + ".txt";
-                            date = node.InnerText;
+                            points = node.InnerText;
                             // The stored path is relative to the data folder, for example
                             // "W1\W1_GR.txt" for well W1 and item GR.
-                            node.InnerText = wellId + "\\" + CreateFile(node.Attributes["name"].Value, file, date);  //写数据
+                            node.InnerText = wellId + "\\" + CreateFile(node.Attributes["name"].Value, file, points);  //写数据
                             node.Attributes["form"].Value = "File";  //写数据格式
                             wasSavePath = true;  //曲线文件保存标志
                         }
@@ -188,8 +188,8 @@ namespace DataAdapter
                 CreateDoc(doc, wellId);
             }
 
-            string sql = "Layers/WellBore/TraceDataSet";
-            XmlNode node = SelectXmlNode(doc.DocumentElement, sql);
+            string xPath = "Layers/WellBore/TraceDataSet";
+            XmlNode node = SelectXmlNode(doc.DocumentElement, xPath);
 
             WriteData(node, dt, wellId);
 
@@ -307,12 +307,10 @@ namespace DataAdapter
         /// <returns></returns>
         private XmlNode FindCurveTraceNode(XmlNode node, string curveName)
         {
-            XmlNode nodeFind = null;
             // The name is placed inside the XPath literal as it is, so a name containing an
             // apostrophe produces an invalid expression.
             string xpath = "*[@pn='" + curveName + "']";
-            nodeFind = SelectXmlNode(node, xpath);
-            return nodeFind;
+            return SelectXmlNode(node, xpath);
         }
 
         protected override XmlNode CreateNodeTrace(XmlDocument doc, string traceName)
@@ -349,8 +347,7 @@ namespace DataAdapter
         /// </summary>
         private XmlNode CreateNewNode(XmlNode node, DataRow row)
         {
-            XmlNode newNode = null;            
-            newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
+            XmlNode newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
 
             XmlAttribute newattr = node.OwnerDocument.CreateAttribute("name");
             newattr.Value = row["name"].ToString();

@@ -51,8 +51,8 @@ namespace DataAdapter
             {
                 //根据单井数据中曲线名字获取单井曲线 单井曲线节点
                 string curveName = dt.Columns[i].Caption;
-                string sql = "Layers/WellBore/TraceDataSet/CurveTrace[@pn='" + curveName + "']";
-                XmlNode nodeCurveTrace = SelectXmlNode(doc.DocumentElement, sql);
+                string xPath = "Layers/WellBore/TraceDataSet/CurveTrace[@pn='" + curveName + "']";
+                XmlNode nodeCurveTrace = SelectXmlNode(doc.DocumentElement, xPath);
                 if (nodeCurveTrace != null)
                 {
                     // A trace without an Item child would throw here.
@@ -225,8 +225,8 @@ namespace DataAdapter
                 CreateDoc(doc, wellId);
             }
 
-            string sql = "Layers/WellBore/TraceDataSet";
-            XmlNode node = SelectXmlNode(doc.DocumentElement, sql);
+            string xPath = "Layers/WellBore/TraceDataSet";
+            XmlNode node = SelectXmlNode(doc.DocumentElement, xPath);
 
             WriteData(node, dt, wellId);
 
@@ -368,17 +368,16 @@ namespace DataAdapter
                             node = CreateNodeTrace(nodeDataSet, dt.Columns[m].Caption, codes[2]);
                         }
                         // Rows equal to the null value are filtered out, and the view is sorted by
-                        // the curve's own values. The min and max written below are therefore the
-                        // value range, even though the variables are named after depth. If every
-                        // row is null, the null value is used for both.
+                        // the curve's own values, so the min and max written below are the value
+                        // range. If every row is null, the null value is used for both.
                         dt.DefaultView.RowFilter = dt.Columns[m].ColumnName + "<>" + Convert.ToString(dt.Columns[m].DefaultValue, System.Globalization.CultureInfo.InvariantCulture);
                         dt.DefaultView.Sort = dt.Columns[m].ColumnName;
-                        double mindepth = dt.DefaultView.Count > 0 ? Convert.ToDouble(dt.DefaultView[0][dt.Columns[m].ColumnName]) : Convert.ToDouble(dt.Columns[m].DefaultValue);
-                        double maxdepth = dt.DefaultView.Count > 0 ? Convert.ToDouble(dt.DefaultView[dt.DefaultView.Count - 1][dt.Columns[m].ColumnName]) : Convert.ToDouble(dt.Columns[m].DefaultValue);
+                        double minValue = dt.DefaultView.Count > 0 ? Convert.ToDouble(dt.DefaultView[0][dt.Columns[m].ColumnName]) : Convert.ToDouble(dt.Columns[m].DefaultValue);
+                        double maxValue = dt.DefaultView.Count > 0 ? Convert.ToDouble(dt.DefaultView[dt.DefaultView.Count - 1][dt.Columns[m].ColumnName]) : Convert.ToDouble(dt.Columns[m].DefaultValue);
                         //生成txt文本文件                            
                         string file = _dataPath + wellId + "\\" + wellId + "_" + dt.Columns[m].Caption + ".txt";
                         string fileName = CreateFile(dt.Columns[m].Caption, file, listStringBuilder[dataChangedCurvelist.IndexOf(dt.Columns[m])].ToString());   //点值存放的文件
-                        XmlNode itemNew = CreateNewNode(node, dt.Columns[m].Caption, count, startvalue, endvalue, mindepth, maxdepth, Convert.ToDouble(dt.Columns[m].DefaultValue), fileName);
+                        XmlNode itemNew = CreateNewNode(node, dt.Columns[m].Caption, count, startvalue, endvalue, minValue, maxValue, Convert.ToDouble(dt.Columns[m].DefaultValue), fileName);
                         itemNew.InnerText = wellId + "\\" + fileName;
                         // The old item is cleared before the new one is attached, so each trace
                         // keeps exactly one Item.
@@ -406,10 +405,8 @@ namespace DataAdapter
         /// <returns></returns>
         private XmlNode FindCurveTraceNode(XmlNode node, string curveName)
         {
-            XmlNode nodeFind = null;
             string xpath = "*[@pn='" + curveName + "']";
-            nodeFind = SelectXmlNode(node, xpath);
-            return nodeFind;
+            return SelectXmlNode(node, xpath);
         }
 
         /// <summary>
@@ -448,8 +445,7 @@ namespace DataAdapter
 
         private XmlNode CreateNewNode(XmlNode node, string curveName, int count, double start, double end, double minvalue, double maxvalue, double nullvalue,string fileName)
         {
-            XmlNode newNode = null;
-            newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
+            XmlNode newNode = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
 
             XmlAttribute newattr = node.OwnerDocument.CreateAttribute("name");
             newattr.Value = curveName;

@@ -35,8 +35,7 @@ namespace DataAdapter
                 return;
             }
             bool wasSavePath = false;   //写入曲线文件路径标志
-            string filepath = string.Empty;
-            filepath = nodePath.InnerText;
+            string filepath = nodePath.InnerText;
             if (filepath == "")
             {
                 return;
@@ -49,7 +48,7 @@ namespace DataAdapter
                 return;
             }
             string dataformat = nodePath.Attributes.GetNamedItem("DataFormat").Value;
-            double m_depth = 0;
+            double depth = 0;
             double inc = 0;
             double azi = 0;
             // With DataFormat "-1", the text is a relative path to a tab-separated file. Line 0 is
@@ -60,13 +59,12 @@ namespace DataAdapter
                 string[] lines = File.ReadAllLines(_dataPath + filepath);
                 for (int i = 1; i < lines.Length; i++)
                 {
-                    string s_tmp = lines[i].ToString();
-                    string[] str1 = s_tmp.Split('\t');
+                    string[] str1 = lines[i].Split('\t');
                     azi = double.Parse(str1[0], CultureInfo.InvariantCulture);
                     inc = double.Parse(str1[1], CultureInfo.InvariantCulture);
-                    m_depth = double.Parse(str1[2], CultureInfo.InvariantCulture);                    
+                    depth = double.Parse(str1[2], CultureInfo.InvariantCulture);                    
                     DataRow row = dt.NewRow();
-                    row["Depth"] = m_depth;
+                    row["Depth"] = depth;
                     row["Inclination"] = inc;
                     row["Azimuth"] = azi;
                     dt.Rows.Add(row);
@@ -101,9 +99,9 @@ namespace DataAdapter
                 {
                     azi = double.Parse(stemp[i], CultureInfo.InvariantCulture);
                     inc = double.Parse(stemp[i + 1], CultureInfo.InvariantCulture);
-                    m_depth = double.Parse(stemp[i + 2], CultureInfo.InvariantCulture);
+                    depth = double.Parse(stemp[i + 2], CultureInfo.InvariantCulture);
                     DataRow row = dt.NewRow();
-                    row["Depth"] = m_depth;
+                    row["Depth"] = depth;
                     row["Inclination"] = inc;
                     row["Azimuth"] = azi;
                     dt.Rows.Add(row);
@@ -170,19 +168,16 @@ namespace DataAdapter
             for (int i = 0; i < dtTmp.Rows.Count; i++)
             {
                 DataRow row = dtTmp.Rows[i];
-                double m_depth = 0;
-                double inc = 0;
-                double azi = 0;
-                azi = double.Parse(row["Azimuth"].ToString());
-                inc = double.Parse(row["Inclination"].ToString());
-                m_depth = double.Parse(row["Depth"].ToString());
+                double azi = double.Parse(row["Azimuth"].ToString());
+                double inc = double.Parse(row["Inclination"].ToString());
+                double depth = double.Parse(row["Depth"].ToString());
                 // Points are written with a dot as decimal separator, since the comma and the
                 // space separate the values.
                 strBuilder.Append(azi.ToString(CultureInfo.InvariantCulture));
                 strBuilder.Append(",");
                 strBuilder.Append(inc.ToString(CultureInfo.InvariantCulture));
                 strBuilder.Append(",");
-                strBuilder.Append(m_depth.ToString(CultureInfo.InvariantCulture));
+                strBuilder.Append(depth.ToString(CultureInfo.InvariantCulture));
                 if (i != dtTmp.Rows.Count - 1)
                 {
                     strBuilder.Append(" ");
@@ -222,8 +217,8 @@ namespace DataAdapter
             }
             
 
-            string sql = "Layers/WellBore/Path[@DataFormat]";
-            XmlNode node = SelectXmlNode(doc.DocumentElement, sql);
+            string xPath = "Layers/WellBore/Path[@DataFormat]";
+            XmlNode node = SelectXmlNode(doc.DocumentElement, xPath);
             if (node == null)
             {
                 // A new Path element points at the standard deviation file name and is marked with
@@ -246,14 +241,14 @@ namespace DataAdapter
                 return null;
             }
             // This assumes the document has a WellBore node; if it does not, the next line throws.
-            XmlNode nodeTraceDataSet = SelectXmlNode(doc.DocumentElement, "Layers/WellBore");
-            XmlNode nodeNewRow = nodeTraceDataSet.OwnerDocument.CreateElement("Path", nodeTraceDataSet.NamespaceURI);
+            XmlNode nodeWellBore = SelectXmlNode(doc.DocumentElement, "Layers/WellBore");
+            XmlNode nodeNewRow = nodeWellBore.OwnerDocument.CreateElement("Path", nodeWellBore.NamespaceURI);
 
-            XmlAttribute newattr = nodeTraceDataSet.OwnerDocument.CreateAttribute("DataFormat");
+            XmlAttribute newattr = nodeWellBore.OwnerDocument.CreateAttribute("DataFormat");
             nodeNewRow.InnerText = wellId + "\\" + wellId + "_Deviation.txt";
             newattr.Value = "-1";
             nodeNewRow.Attributes.Append(newattr);
-            nodeTraceDataSet.AppendChild(nodeNewRow);
+            nodeWellBore.AppendChild(nodeNewRow);
             return nodeNewRow;
         }
 	}

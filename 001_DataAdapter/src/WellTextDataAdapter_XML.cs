@@ -18,7 +18,7 @@ namespace DataAdapter
         {
             // Matches any child of TraceDataSet whose did attribute equals the feature id; a
             // feature with no stored node yields an empty table.
-            string xPath = "Layers/WellBore/TraceDataSet/*[@did='" + featureId.ToString()+"']";
+            string xPath = "Layers/WellBore/TraceDataSet/*[@did='" + featureId + "']";
             XmlNode node = SelectXmlNode(doc.DocumentElement, xPath);
             if (node == null)
             {
@@ -51,8 +51,7 @@ namespace DataAdapter
         /// </summary>
         protected override XmlNode CreateNewNode(XmlNode node, DataRow row, List<DataColumn> columns)
         {
-            XmlNode element = null;
-            element = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
+            XmlNode element = node.OwnerDocument.CreateElement("Item", node.NamespaceURI);
             for (int i = 0; i < columns.Count; i++)
             {
                 if (i < columns.Count - 1)
@@ -73,7 +72,6 @@ namespace DataAdapter
 
         protected override string BuildDataXML(DataTable dt)
         {
-            string xml = string.Empty;
             // Rows are written ordered by t, then b, so the stored Items come out in depth order
             // whatever the table's row order.
             dt.DefaultView.Sort = "t,b asc";
@@ -102,8 +100,7 @@ namespace DataAdapter
                 sb.Append(@"</Text>");
                 sb.Append("</Item>");
             }
-            xml = sb.ToString();
-            return xml;
+            return sb.ToString();
         }
         #endregion
     }
