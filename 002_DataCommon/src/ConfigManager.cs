@@ -35,8 +35,7 @@ namespace DataCommon
         /// <returns>物理路径</returns>
         private static string GetExePath()
         {
-            string path = Application.StartupPath;
-            return path;
+            return Application.StartupPath;
         }
 
         /// <summary>
@@ -80,10 +79,9 @@ namespace DataCommon
             XmlDocument doc = new XmlDocument();
             string path = ConfigManager.GetExePath() + ConfigManager.DataConfigPath;
             doc.Load(path);
-            string datatype;
             // Throws if the node is missing, whereas the setter tolerates that case.
             XmlNode typenode = doc.DocumentElement.SelectSingleNode("root[@ID='1']/value");
-            datatype = typenode.InnerText;
+            string datatype = typenode.InnerText;
             if (datatype == "local")
             {
                 return 0;
@@ -144,8 +142,7 @@ namespace DataCommon
             XmlDocument doc = new XmlDocument();
             doc.Load(ConfigManager.GetResourcePath() + @"\ConfigFile\XDataPropertyConfig.xml");
             XmlNode root = doc.DocumentElement.SelectSingleNode("//Root/WellData");
-            string frmType = TravelsalDoc(root);
-            return frmType;
+            return TravelsalDoc(root);
         }
 
         /// <summary>

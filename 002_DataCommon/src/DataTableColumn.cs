@@ -81,21 +81,21 @@ namespace DataCommon
                         }
                         break;
                     // Only an exact upper-case "Y" counts as true; "y" or "yes" give false.
-                    case "ColumnAllowDBNull": this.ColumnAllowDBNull = node.InnerText == "Y" ? true : false;
-                        break; ;
+                    case "ColumnAllowDBNull": this.ColumnAllowDBNull = node.InnerText == "Y";
+                        break;
                     // A value beyond the Int16 range throws OverflowException, and non-numeric
                     // text throws FormatException.
                     case "ColumnWidth": this.ColumnWidth = Convert.ToInt16(node.InnerText);
-                        break; ;
-                    case "ColumnPK": this.ColumnPK = node.InnerText == "Y" ? true : false;
-                        break; ;
-                    case "ColumnVisible": this.ColumnVisible = node.InnerText == "Y" ? true : false;
                         break;
-                    case "ColumnIsReadOnly": this.ColumnIsReadOnly = node.InnerText == "Y" ? true : false;
+                    case "ColumnPK": this.ColumnPK = node.InnerText == "Y";
+                        break;
+                    case "ColumnVisible": this.ColumnVisible = node.InnerText == "Y";
+                        break;
+                    case "ColumnIsReadOnly": this.ColumnIsReadOnly = node.InnerText == "Y";
                         break;
                     case "DataPropertyName": this.DataPropertyName = node.InnerText;
                         break;
-                    case "IsQueryKey": this.IsQueryKey = node.InnerText == "Y" ? true : false;
+                    case "IsQueryKey": this.IsQueryKey = node.InnerText == "Y";
                         break;
                     default:
                         // Any unrecognised child element triggers this, and it always reads the

@@ -40,20 +40,20 @@ namespace DataCommon
             // ToolStrip or Panel.
             foreach (Control item in currentForm.Controls)
             {
-                XmlNode formNode = systemdoc.SelectSingleNode("//form[@name='" + currentForm.Name + "']/control[@name='" + item.Name + "']");
+                XmlNode itemNode = systemdoc.SelectSingleNode("//form[@name='" + currentForm.Name + "']/control[@name='" + item.Name + "']");
                 XmlNode controlnode = null;
                 XmlNode controlPanelNode = null;
 
-                if (formNode != null)
+                if (itemNode != null)
                 {
                     #region 如果是toolStrip则查找他的子控件
                     if (item is ToolStrip)
                     {
                         foreach (ToolStripItem subcontrol in (item as ToolStrip).Items)
                         {
-                            // Searched under formNode, this form's entry for the control, so a
+                            // Searched under itemNode, this form's entry for the control, so a
                             // same-named control under another form does not match.
-                            controlnode = formNode.SelectSingleNode("subcontrol[@name='" + subcontrol.Name + "']");
+                            controlnode = itemNode.SelectSingleNode("subcontrol[@name='" + subcontrol.Name + "']");
                             if (controlnode != null)
                             {
                                 subcontrol.Text = controlnode.Attributes["text"].Value;
@@ -67,7 +67,7 @@ namespace DataCommon
                         foreach (Control subcontrol in item.Controls)
                         {
                             // Searched under this form's entry, as for ToolStrip items.
-                            controlPanelNode = formNode.SelectSingleNode("subcontrol[@name='" + subcontrol.Name + "']");
+                            controlPanelNode = itemNode.SelectSingleNode("subcontrol[@name='" + subcontrol.Name + "']");
                             if (controlPanelNode != null)
                             {
                                 subcontrol.Text = controlPanelNode.Attributes["text"].Value;
@@ -77,7 +77,7 @@ namespace DataCommon
 
                     // Set after the children, so a ToolStrip or Panel entry still needs its own
                     // "text" attribute or this throws.
-                    item.Text = formNode.Attributes["text"].Value;
+                    item.Text = itemNode.Attributes["text"].Value;
                 }
             }
         }
