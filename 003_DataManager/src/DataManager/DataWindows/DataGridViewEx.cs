@@ -127,7 +127,7 @@ namespace DataManager.DataWindows
                     {
                         // The last page is rounded up, e.g. 101 rows with PageSize 50 make 3
                         // pages; a larger value is clamped to 3.
-                        int maxPage = Convert.ToInt32(Math.Ceiling((double)this._viewDT.DefaultView.Count / (double)this._pageSize));
+                        int maxPage = Convert.ToInt32(Math.Ceiling((double)this._viewDT.DefaultView.Count / this._pageSize));
                         this._currentPage = value > maxPage ? maxPage : value;
                     }
                     this.ShowPageData(_currentPage);
@@ -576,7 +576,6 @@ namespace DataManager.DataWindows
         {
             bool bret = true;
             if (this.PKColumns == null || this._dataSource == null) return bret;
-            _checkTable = null;
             // The check table copies the full table's columns and holds one row per unique key;
             // its primary key makes ImportRow throw on a duplicate.
             _checkTable = _dataSource.Clone();
@@ -592,7 +591,6 @@ namespace DataManager.DataWindows
             }
             _checkTable.PrimaryKey = dcs;
             
-            string filter = this._dataSource.DefaultView.RowFilter;
             // Only rows passing the current filter are checked, so a duplicate of a hidden row is
             // not flagged.
             for (int i = 0; i < this._dataSource.DefaultView.Count; i++)
@@ -639,7 +637,7 @@ namespace DataManager.DataWindows
         private string CheckRowErrorState(int index)
         {
             if (_checkTable == null) return string.Empty ;
-            if (this.PKColumns.Count < 1) return string.Empty; ;
+            if (this.PKColumns.Count < 1) return string.Empty;
 
             // The row's old entry is removed by serial number first, so it is not reported as a
             // duplicate of itself.
@@ -843,11 +841,9 @@ namespace DataManager.DataWindows
             {
                 DataRow dr = ((DataRowView)row.DataBoundItem).Row;
 
-                DataGridViewRow IDGVDR = this.Rows[e.RowIndex];
-
                 if (EventCell != null)
                 {
-                    EventCell(dr, IDGVDR);
+                    EventCell(dr, row);
                 }
             }
         }

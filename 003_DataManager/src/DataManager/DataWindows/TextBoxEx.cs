@@ -180,9 +180,9 @@ namespace DataManager.DataWindows
             
             if (!TabStop)
             {
-                // When TabStop is off, Tab and this other key combination are treated as input
-                // keys, so they reach the control's key handlers instead of moving focus.
-                if (keyData == Keys.Tab || keyData == (Keys.LButton | Keys.Back | Keys.Shift))
+                // When TabStop is off, Tab and Shift+Tab are treated as input keys, so they reach
+                // the control's key handlers instead of moving focus.
+                if (keyData == Keys.Tab || keyData == (Keys.Shift | Keys.Tab))
                 {
                     return true;
                 }

@@ -125,8 +125,8 @@ namespace DataManager.DataWindows
 
         private void tBtnAdd_Click(object sender, EventArgs e)
         {
-            // The grid is sorted, so the new row's grid index is not known in advance. This
-            // handler is attached only for this one add, to capture that index.
+            // The new row's grid index is taken from the grid as it adds the row. This handler
+            // is attached only for this one add, to capture that index.
             dgvData.RowsAdded += new DataGridViewRowsAddedEventHandler(dgvData_RowsAdded);
             // Commits any open cell edit before the table changes.
             dgvData.EndEdit();

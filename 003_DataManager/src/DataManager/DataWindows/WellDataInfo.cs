@@ -123,16 +123,15 @@ namespace DataManager.DataWindows
         /// <summary>
         /// 缺省井曲线集合
         /// </summary>
-        public System.Collections.Generic.List<uint> TrackDataCollect = new System.Collections.Generic.List<uint>();
+        public List<uint> TrackDataCollect = new List<uint>();
         /// <summary>
         /// 构造
         /// </summary>
         public jgWellInfo()
         {
-            // The float literals widen exactly to the double 0.0 here. Elevation is not assigned,
-            // but as a double field it already defaults to 0.0.
-            X = 0.0f;
-            Y = 0.0f;
+            // Elevation is not assigned, but as a double field it already defaults to 0.0.
+            X = 0.0;
+            Y = 0.0;
             BX = 0.0;
             BY = 0.0;
             // Top and bottom both start at 0.0, an empty study range. Nothing here requires

@@ -239,9 +239,9 @@ namespace DataManager.DataWindows
                 {
                     if (!string.IsNullOrEmpty(item))
                     {
-                        jgWellSectionLine temploft = new jgWellSectionLine();
-                        temploft.SectionLineName = item;
-                        m_SectionLineList.Add(temploft);
+                        jgWellSectionLine sectionLine = new jgWellSectionLine();
+                        sectionLine.SectionLineName = item;
+                        m_SectionLineList.Add(sectionLine);
                     }
                 }
             }
@@ -284,7 +284,7 @@ namespace DataManager.DataWindows
                 // 层位结束时间
                 aStruct.ResearchBottom = Convert.ToDouble(Info[6]);
                 // 钻井日期 - 完钻日期
-                string tempData = Info[7].ToString();
+                string tempData = Info[7];
                 string[] tempArray = tempData.Split('/');
                 // With fewer than six date parts, CompletionDate keeps whatever value jgWellInfo
                 // gives it.
@@ -401,9 +401,9 @@ namespace DataManager.DataWindows
                 return;
             }
             nodes.RemoveAt(index);
-            TreeNode newWellListNode = GetSectionLineListNode();
-            nodes.Insert(index, newWellListNode);
-            newWellListNode.Expand();
+            TreeNode newSectionLineListNode = GetSectionLineListNode();
+            nodes.Insert(index, newSectionLineListNode);
+            newSectionLineListNode.Expand();
         }
 
         /// <summary>
@@ -486,11 +486,11 @@ namespace DataManager.DataWindows
         /// <returns></returns>
         private TreeNode GetSectionLineListNode()
         {
-            TreeNode wellListRootNode = new TreeNode(_sectionLineListNodeName);
-            wellListRootNode.Name = _sectionLineListNodeName;
-            wellListRootNode.ImageKey = "FOLDER";
-            wellListRootNode.SelectedImageKey = "FOLDER";
-            wellListRootNode.Tag = TargetType.NormalNull;
+            TreeNode sectionLineListRootNode = new TreeNode(_sectionLineListNodeName);
+            sectionLineListRootNode.Name = _sectionLineListNodeName;
+            sectionLineListRootNode.ImageKey = "FOLDER";
+            sectionLineListRootNode.SelectedImageKey = "FOLDER";
+            sectionLineListRootNode.Tag = TargetType.NormalNull;
 
             if (m_SectionLineList == null)
             {
@@ -504,9 +504,9 @@ namespace DataManager.DataWindows
                 node.Tag = TargetType.SECTIONLINE;
                 node.ImageKey = "SELECTIONLINE";
                 node.SelectedImageKey = "SELECTIONLINE";
-                wellListRootNode.Nodes.Add(node);
+                sectionLineListRootNode.Nodes.Add(node);
             }
-            return wellListRootNode;
+            return sectionLineListRootNode;
         }
 
         /// <summary>
@@ -844,7 +844,7 @@ namespace DataManager.DataWindows
                 else
                 {
                     jgDataPropertyType aProper = (jgDataPropertyType)node.Tag;
-                    if (aProper != null && id == int.Parse(aProper.ID) && id == int.Parse(aProper.ID))
+                    if (aProper != null && id == int.Parse(aProper.ID))
                     {
                         switch (type)
                         {
@@ -1010,8 +1010,7 @@ namespace DataManager.DataWindows
 
             // Track data is loaded lazily. The service is queried only while the cached list is
             // empty, so a well with no data is queried again on every click.
-            UInt32 count = (UInt32)(aWellInfo.TrackDataCollect.Count);
-            if (count < 1)
+            if (aWellInfo.TrackDataCollect.Count < 1)
             {
                 aWellInfo.TrackDataCollect.Clear();
                 DataServiceManager.CreateService().GetWellTrackDataList(aWellInfo.Name, ref aWellInfo.TrackDataCollect);

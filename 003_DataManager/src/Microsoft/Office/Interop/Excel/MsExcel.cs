@@ -6,9 +6,9 @@ namespace Microsoft.Office.Interop.Excel
     /// Local COM type equivalence stub; the Guid and DispIds must match Excel's _Workbook interface
     /// or late-bound calls resolve to the wrong member.
     /// </summary>
-    [global::System.Runtime.InteropServices.ComImport()]
-    [global::System.Runtime.InteropServices.Guid("000208DA-0000-0000-C000-000000000046")]
-    [global::System.Runtime.InteropServices.TypeIdentifier]
+    [ComImport]
+    [Guid("000208DA-0000-0000-C000-000000000046")]
+    [TypeIdentifier]
     public interface _Workbook
     {
         /// <summary>
@@ -17,14 +17,14 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         bool Saved
         {
-            [global::System.Runtime.InteropServices.DispId(298)]
-            [global::System.Runtime.InteropServices.LCIDConversion(0)]
+            [DispId(298)]
+            [LCIDConversion(0)]
             get;
             // Getter and setter share DispId 298; both are one COM property and must keep the same
             // id.
-            [global::System.Runtime.InteropServices.DispId(298)]
-            [global::System.Runtime.InteropServices.LCIDConversion(0)]
-            [param: global::System.Runtime.InteropServices.In()]
+            [DispId(298)]
+            [LCIDConversion(0)]
+            [param: In]
             set;
         }
 
@@ -34,8 +34,8 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         Sheets Worksheets
         {
-            [global::System.Runtime.InteropServices.DispId(494)]
-            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Interface)]
+            [DispId(494)]
+            [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }
 
@@ -43,9 +43,9 @@ namespace Microsoft.Office.Interop.Excel
         /// Parameter order must follow the COM signature exactly, since arguments bind by position;
         /// pass Type.Missing for any omitted object argument.
         /// </summary>
-        [global::System.Runtime.InteropServices.DispId(1925)]
-        [global::System.Runtime.InteropServices.LCIDConversion(12)]
-        void SaveAs([global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object Filename, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object FileFormat, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object Password, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object WriteResPassword, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object ReadOnlyRecommended, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object CreateBackup, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional, global::System.Runtime.InteropServices.DefaultParameterValue(global::Microsoft.Office.Interop.Excel.XlSaveAsAccessMode.xlNoChange)] global::Microsoft.Office.Interop.Excel.XlSaveAsAccessMode AccessMode, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object ConflictResolution, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object AddToMru, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object TextCodepage, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object TextVisualLayout, [global::System.Runtime.InteropServices.In] [global::System.Runtime.InteropServices.Optional] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] object Local);
+        [DispId(1925)]
+        [LCIDConversion(12)]
+        void SaveAs([In] [Optional] [MarshalAs(UnmanagedType.Struct)] object Filename, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object FileFormat, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object Password, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object WriteResPassword, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object ReadOnlyRecommended, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object CreateBackup, [In] [Optional, DefaultParameterValue(XlSaveAsAccessMode.xlNoChange)] XlSaveAsAccessMode AccessMode, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object ConflictResolution, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object AddToMru, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object TextCodepage, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object TextVisualLayout, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object Local);
     }
 
     /// <summary>
