@@ -112,7 +112,7 @@ namespace DataServer
         public void GetWellTrackDataList(string wellId, ref List<UInt32> lst)
         {
             // lst is passed by ref, so the adapter may fill it or replace the caller's list.
-            DataAdapterManager.CreateIWorkAreaDataAdapter().GetWellTrackDataList((wellId), ref lst);
+            DataAdapterManager.CreateIWorkAreaDataAdapter().GetWellTrackDataList(wellId, ref lst);
         }
 
         public System.Data.DataTable GetData(string wellId, string featureId)

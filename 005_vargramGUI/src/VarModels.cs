@@ -196,7 +196,7 @@ namespace vargramGUI {
 			for(int i = 0; i < m_models.Count; i ++){
 				// Assumes every nested model derives from CVarModelBase; any other IVarModel makes
 				// the cast return null.
-				CVarModelBase model = (m_models[i] as CVarModelBase);
+				CVarModelBase model = m_models[i] as CVarModelBase;
 				data[i*5] = this.model2ID(model);
 				data[i*5 + 1] = model.m_c1;
 				data[i*5 + 2] = model.m_a;
@@ -212,7 +212,7 @@ namespace vargramGUI {
 			// existing list, not replacing it.
 			int modelCount = data.Length / 5;
 			for(int i = 0; i< modelCount; i ++){
-				CVarModelBase model = (this.id2Model(data[i*5]) as CVarModelBase);
+				CVarModelBase model = this.id2Model(data[i*5]) as CVarModelBase;
 				model.m_c1 = data[i*5 + 1];
 				model.m_a = data[i*5 + 2];
 				model.m_k = data[i*5 + 3];
