@@ -92,7 +92,7 @@ namespace DataManager.DataWindows
                 this._pageDT.RowDeleting += new DataRowChangeEventHandler(_pageDT_RowDeleting);
                 this._pageDT.RowDeleted += new DataRowChangeEventHandler(_pageDT_RowDeleted);
                 
-                if (this._viewDT != null) base.DataSource = this._viewDT.DefaultView;
+                base.DataSource = this._viewDT.DefaultView;
             }
         }
         public int PageSize
