@@ -444,17 +444,11 @@ namespace DataManager.DataWindows
         {
             if (dt == null) return false;
 
-            // With no data source yet, an empty copy of the imported table becomes the full table
-            // and the view, and the rows reach it through the page.
+            // With no data source yet, an empty copy of the imported table becomes the data
+            // source, and the rows reach it through the page.
             if (this._viewDT == null)
             {
-                this._dataSource = this._viewDT = dt.Clone();
-                base.DataSource = this._viewDT.DefaultView;
-                this._pageDT = this._viewDT.Clone();
-                this._deletedDT = this._viewDT.Clone();
-                this._pageDT.RowChanged += new DataRowChangeEventHandler(_pageDT_RowChanged);
-                this._pageDT.RowDeleting += new DataRowChangeEventHandler(_pageDT_RowDeleting);
-                this._pageDT.RowDeleted += new DataRowChangeEventHandler(_pageDT_RowDeleted);
+                this.DataSource = dt.Clone();
             }
 
             // The count event is held back during the bulk add so it fires once at the end instead
